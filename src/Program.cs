@@ -22,9 +22,8 @@ namespace GamestudioUpdater
         public static string HTTPGetString(string uri)
         {
             System.Net.WebClient client = new System.Net.WebClient();
-            System.IO.StreamReader reader = new System.IO.StreamReader(client.OpenRead(uri));
-
-            return reader.ReadToEnd();
+            using (System.IO.StreamReader reader = new System.IO.StreamReader(client.OpenRead(uri)))
+                return reader.ReadToEnd();
         }
 
         public static void HTTPGetFile(string uri, string localfile)
