@@ -30,8 +30,8 @@ namespace GamestudioUpdater.Tests
             for (int rev = 1; rev <= 3; rev++)
             {
                 string version = Directory.CreateDirectory(Path.Combine(Updates, "version" + rev)).FullName;
-                File.WriteAllText(Path.Combine(version, "file" + rev + "a.txt"), "a" + rev);
-                File.WriteAllText(Path.Combine(version, "file" + rev + "b.txt"), "b" + rev);
+                File.WriteAllText(Path.Combine(version, "file" + rev + "a.txt"), rev + "a");
+                File.WriteAllText(Path.Combine(version, "file" + rev + "b.txt"), rev + "b");
             }
 
             var listener = new TcpListener(IPAddress.Loopback, 0);
@@ -79,8 +79,8 @@ namespace GamestudioUpdater.Tests
                 Assert.True(finished.WaitOne(30000));
                 Assert.Equal(new[] { "2/0", "2/1", "3/0", "3/1", "3/2" }, progress);
                 Assert.Equal(3f, updater.ActualRevision);
-                Assert.Equal("a2", File.ReadAllText(Path.Combine(server.Game, "file2a.txt")));
-                Assert.Equal("b3", File.ReadAllText(Path.Combine(server.Game, "file3b.txt")));
+                foreach (string name in new[] { "2a", "2b", "3a", "3b" })
+                    Assert.Equal(name, File.ReadAllText(Path.Combine(server.Game, "file" + name + ".txt")));
                 Assert.False(File.Exists(Path.Combine(server.Game, "file1a.txt")));
                 Assert.False(File.Exists(Path.Combine(server.Folder, "x")));
             }
