@@ -150,12 +150,7 @@ namespace GamestudioUpdater.Tests
 
         private static int XDoTool(string arguments)
         {
-            Process xdotool = Process.Start(new ProcessStartInfo("timeout", "30 xdotool " + arguments)
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true
-            });
-            xdotool.StandardOutput.ReadToEnd();
+            Process xdotool = Process.Start("timeout", "30 xdotool " + arguments);
             xdotool.WaitForExit();
             return xdotool.ExitCode;
         }
