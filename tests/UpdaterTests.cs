@@ -108,8 +108,8 @@ namespace GamestudioUpdater.Tests
                 };
                 XDocument config = XDocument.Load(Path.Combine(UpdateServer.RepoRoot, "src", "App.config"));
                 foreach (XElement setting in config.Descendants("setting"))
-                    if (settings.ContainsKey((string)setting.Attribute("name")))
-                        setting.Element("value").Value = settings[(string)setting.Attribute("name")];
+                    if (settings.TryGetValue((string)setting.Attribute("name"), out string value))
+                        setting.Element("value").Value = value;
                 config.Save(exe + ".config");
 
                 Process updater = Process.Start(new ProcessStartInfo("bash", $"\"{UpdateServer.RepoRoot}/start.sh\" \"{exe}\"")
