@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Windows.Forms;
 using System.Diagnostics;
 using System.IO;
@@ -20,13 +21,14 @@ namespace GamestudioUpdater
             if (File.Exists(Properties.Settings.Default.VersionFile))
             {
                 string revision = File.ReadAllText(Properties.Settings.Default.VersionFile);
-                updater.ActualRevision = Convert.ToSingle(revision);
+                updater.ActualRevision = Convert.ToSingle(revision, CultureInfo.InvariantCulture);
             }
             
             updater.DownloadFinished += updater_DownloadFinished;
             updater.DownloadProcess += updater_DownloadProcess;
 
-            // Start the updater process
+            // Start the updater process once the window handle exists, which Invoke needs
+            CreateHandle();
             updater.Start();
         }
 

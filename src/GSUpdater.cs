@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
@@ -125,7 +126,7 @@ namespace GamestudioUpdater
             string[] parts = revlist.Split(',');
             for (int i = 0; i < parts.Length; i++)
             {
-                revisions[i] = Convert.ToSingle(parts[i]);
+                revisions[i] = Convert.ToSingle(parts[i], CultureInfo.InvariantCulture);
             }
 
             // Move every file which has a higher version than the actual one
@@ -135,17 +136,20 @@ namespace GamestudioUpdater
 
                 if (rev > actualRevision)
                 {
-                    string revdata = WebData.HTTPGetString(baseadress + string.Format(@"version{0}.php", rev));
+                    string revdata = WebData.HTTPGetString(baseadress + string.Format(CultureInfo.InvariantCulture, @"version{0}.php", rev));
                     fileList = revdata.Split('|');
 
                     for (int i = 0; i < fileList.Length; i++)
                     {
                         string file = fileList[i];
                         string outFile = this.targetPath + file.Replace(@"/", @"\");
-                        string inFile = this.baseadress + string.Format(@"version{0}/", rev) + file.Replace(@"\", @"/");
+                        string inFile = this.baseadress + string.Format(CultureInfo.InvariantCulture, @"version{0}/", rev) + file.Replace(@"\", @"/");
 
                         if (IsInsideTargetPath(outFile))
+                        {
+                            Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(outFile)));
                             WebData.HTTPGetFile(inFile, outFile);
+                        }
 
                         if (DownloadProcess != null)
                             DownloadProcess(this, new DownloadEventArgs(rev, i));

@@ -21,7 +21,7 @@ namespace GamestudioUpdater
     {
         public static string HTTPGetString(string uri)
         {
-            System.Net.WebClient client = new System.Net.WebClient();
+            using (System.Net.WebClient client = new System.Net.WebClient())
             using (System.IO.StreamReader reader = new System.IO.StreamReader(client.OpenRead(uri)))
                 return reader.ReadToEnd();
         }

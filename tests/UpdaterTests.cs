@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -11,7 +12,8 @@ using Xunit;
 namespace GamestudioUpdater.Tests
 {
     /// <summary>
-    /// The update server stand-in of stubs/ on a free port, serving revisions 1, 2 and 3 with two files each.
+    /// The update server stand-in of stubs/ on a free port, serving revisions 1, 2 and 3 with two files each
+    /// and revision 2.5 with one file in a subfolder.
     /// </summary>
     public sealed class UpdateServer : IDisposable
     {
@@ -33,6 +35,7 @@ namespace GamestudioUpdater.Tests
                 File.WriteAllText(Path.Combine(version, "file" + rev + "a.txt"), rev + "a");
                 File.WriteAllText(Path.Combine(version, "file" + rev + "b.txt"), rev + "b");
             }
+            File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(Updates, "version2.5", "sub")).FullName, "file2.5c.txt"), "2.5c");
 
             var listener = new TcpListener(IPAddress.Loopback, 0);
             listener.Start();
@@ -71,16 +74,25 @@ namespace GamestudioUpdater.Tests
                 var updater = new GSUpdater(server.Url, server.Game + "/", 1f);
                 var progress = new List<string>();
                 var finished = new ManualResetEvent(false);
-                updater.DownloadProcess += (sender, e) => progress.Add(e.Revision + "/" + e.FileNumber);
+                updater.DownloadProcess += (sender, e) => progress.Add(e.Revision.ToString(CultureInfo.InvariantCulture) + "/" + e.FileNumber);
                 updater.DownloadFinished += (sender, e) => finished.Set();
 
-                updater.Start();
-
-                Assert.True(finished.WaitOne(30000));
-                Assert.Equal(new[] { "2/0", "2/1", "3/0", "3/1", "3/2" }, progress);
+                // the revisions keep their decimal point under a culture with a decimal comma
+                CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("de-DE");
+                try
+                {
+                    updater.Start();
+                    Assert.True(finished.WaitOne(30000));
+                }
+                finally
+                {
+                    CultureInfo.DefaultThreadCurrentCulture = null;
+                }
+                Assert.Equal(new[] { "2/0", "2/1", "2.5/0", "3/0", "3/1", "3/2" }, progress);
                 Assert.Equal(3f, updater.ActualRevision);
                 foreach (string name in new[] { "2a", "2b", "3a", "3b" })
                     Assert.Equal(name, File.ReadAllText(Path.Combine(server.Game, "file" + name + ".txt")));
+                Assert.Equal("2.5c", File.ReadAllText(Path.Combine(server.Game, "sub", "file2.5c.txt")));
                 Assert.False(File.Exists(Path.Combine(server.Game, "file1a.txt")));
                 Assert.False(File.Exists(Path.Combine(server.Folder, "x")));
             }
@@ -93,7 +105,7 @@ namespace GamestudioUpdater.Tests
         {
             using (var server = new UpdateServer())
             {
-                File.WriteAllText(Path.Combine(server.Game, "version.txt"), "1");
+                File.WriteAllText(Path.Combine(server.Game, "version.txt"), "1.5");
                 File.WriteAllText(Path.Combine(server.Game, "game.sh"), "#!/bin/sh\necho \"$@\" > started.txt\n");
                 Process.Start("chmod", $"+x \"{server.Game}/game.sh\"").WaitForExit();
                 string exe = Path.Combine(server.Folder, "GamestudioUpdater.exe");
@@ -115,7 +127,8 @@ namespace GamestudioUpdater.Tests
                 Process updater = Process.Start(new ProcessStartInfo("bash", $"\"{UpdateServer.RepoRoot}/start.sh\" \"{exe}\"")
                 {
                     WorkingDirectory = server.Game,
-                    UseShellExecute = false
+                    UseShellExecute = false,
+                    EnvironmentVariables = { ["LANG"] = "de_DE.UTF-8" } // decimal comma
                 });
                 try
                 {
