@@ -36,7 +36,7 @@ namespace GamestudioUpdater
         private void DownloadProcessVisual(float revision, int file)
         {
             int lastFile = updater.Files.Length - 1;
-            progressBarFiles.Value = lastFile > 0 ? (int)(100f * ((float)file / (float)lastFile)) : 100;
+            progressBarFiles.Value = lastFile > 0 ? (int)(100f * ((float)file / lastFile)) : 100;
         }
         void updater_DownloadProcess(object sender, DownloadEventArgs e)
         {

@@ -120,20 +120,17 @@ namespace GamestudioUpdater
             string revlist = WebData.HTTPGetString(baseadress + @"vlist.php");
 
             // Parse up the data
-            int count = revlist.Split(',').Length;
-            revisions = new float[count];
-
             string[] parts = revlist.Split(',');
+            revisions = new float[parts.Length];
+
             for (int i = 0; i < parts.Length; i++)
             {
                 revisions[i] = Convert.ToSingle(parts[i], CultureInfo.InvariantCulture);
             }
 
             // Move every file which has a higher version than the actual one
-            foreach (float revnumber in revisions)
+            foreach (float rev in revisions)
             {
-                float rev = (float)revnumber;
-
                 if (rev > actualRevision)
                 {
                     string revdata = WebData.HTTPGetString(baseadress + string.Format(CultureInfo.InvariantCulture, @"version{0}.php", rev));
