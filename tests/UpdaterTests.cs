@@ -163,7 +163,8 @@ namespace GamestudioUpdater.Tests
 
         private static int XDoTool(string arguments)
         {
-            Process xdotool = Process.Start("timeout", "30 xdotool " + arguments);
+            // a search fails when a window closes while xdotool looks at it, so xdotool runs again
+            Process xdotool = Process.Start("timeout", "30 sh -c 'until xdotool " + arguments + "; do sleep 0.1; done'");
             xdotool.WaitForExit();
             return xdotool.ExitCode;
         }
